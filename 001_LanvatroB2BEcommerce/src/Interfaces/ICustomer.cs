@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using System.Data;
+using Lanvatro.B2B.Ecommerce.Domain.Enums;
+
+namespace Lanvatro.B2B.Ecommerce.Interfaces
+{
+    internal interface ICustomer
+    {
+        #region Public Methods
+        IDataReader GetCustomer(List<int> idList);
+        eLoginStatus ValidLogin(ref int customerLoginId, string login, string password);
+        string GetEmailAddress(int customerId);
+        #endregion
+    }
+}
