@@ -21,7 +21,8 @@ namespace Lanvatro.B2B.Ecommerce
         public enum eImageType
         {
             Unknown,
-            Default
+            Default,
+            Product
         }
         
         public enum SqlAction

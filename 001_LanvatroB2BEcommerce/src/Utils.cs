@@ -1,8 +1,6 @@
 using System.Web;
-using Lanvatro.B2B.Ecommerce.DAL;
-using Lanvatro.B2B.Ecommerce.BLL;
 using Lanvatro.B2B.Ecommerce.Domain;
-using Lanvatro.B2B.Ecommerce.Domain.Enums;
+using static Lanvatro.B2B.Ecommerce.Enums;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 

@@ -6,7 +6,7 @@ using Lanvatro.B2B.Ecommerce.Services;
 using Lanvatro.B2B.Ecommerce.Domain;
 using System.Xml.Serialization;
 using Lanvatro.B2B.Ecommerce.Settings;
-using Lanvatro.B2B.Ecommerce.Enums;
+using static Lanvatro.B2B.Ecommerce.Enums;
 
 namespace Lanvatro.B2B.UI
 {

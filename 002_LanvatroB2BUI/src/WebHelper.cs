@@ -5,7 +5,7 @@ using System.Text;
 using System.Web.UI;
 using System.Web.Security;
 using Lanvatro.B2B.Ecommerce;
-using Lanvatro.B2B.Ecommerce.Enums;
+using static Lanvatro.B2B.Ecommerce.Enums;
 using Lanvatro.B2B.Ecommerce.Domain;
 
 namespace Lanvatro.B2B.UI

@@ -7,9 +7,8 @@ using System.Web.Security;
 using System.Web.Services;
 using Lanvatro.B2B.Ecommerce.Services;
 using Lanvatro.B2B.Ecommerce;
-using Lanvatro.B2B.Ecommerce.Enums;
+using static Lanvatro.B2B.Ecommerce.Enums;
 using Lanvatro.B2B.Ecommerce.Domain;
-using DataContext = Lanvatro.B2B.Ecommerce.DataMapper.Datasource.DataContext;
 
 namespace Lanvatro.B2B.UI
 {
@@ -23,7 +22,7 @@ namespace Lanvatro.B2B.UI
         public LoginStatus TryLogon(string login, string password, int languageId, bool rememberMe)
         {
             int customerLoginId = 0;
-            eLoginStatus status = Customer.ValidLogin(out customerLoginId, login, password);
+            eLoginStatus status = Ecommerce.Services.Customer.ValidLogin(ref customerLoginId, login, password);
 
             LoginStatus ls = new LoginStatus();
             switch (status)
@@ -33,7 +32,7 @@ namespace Lanvatro.B2B.UI
                     ls.Message = Ecommerce.Engine.Instance().CurrentLiteralList.Find("login.invalidpassword", "Invalid password!").Value;
                     ls.Url = string.Empty;
                     break;
-                case eLoginStatus.InvalidUsername:
+                case eLoginStatus.InvalidUserName:
                     ls.Failed = true;
                     ls.Message = Ecommerce.Engine.Instance().CurrentLiteralList.Find("login.invalidusername", "Invalid username!").Value;
                     ls.Url = string.Empty;
@@ -42,7 +41,7 @@ namespace Lanvatro.B2B.UI
                     ls.Failed = false;
                     ls.Message = string.Empty;
                     PerformLogin(customerLoginId, languageId, rememberMe);
-                    ls.Url = string.Format(CultureInfo.CurrentCulture, @"/login.aspx?{0}={1}&{2}={3}", UrlKeys.QS_LANGUAGEID, languageId, UrlKeys.QS_ACTION, UrlKeys.ACT_LOGIN);
+                    ls.Url = string.Format(CultureInfo.CurrentCulture, @"/login.aspx?{0}={1}&{2}={3}", Constants.QueryString.LanuageId, languageId, Constants.QueryString.Action, "login");
                     break;
             }
 
@@ -52,7 +51,7 @@ namespace Lanvatro.B2B.UI
         private void PerformLogin(int customerLoginId, int languageId, bool rememberMe)
         {
             WebHelper web = new WebHelper();
-            web.CurrentCustomer = Customer.GetCustomer(customerLoginId);
+            web.CurrentCustomer = Ecommerce.Services.Customer.GetCustomer(customerLoginId);
 
             if (rememberMe)
             {

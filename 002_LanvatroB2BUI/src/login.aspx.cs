@@ -5,9 +5,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvatro.B2B.Ecommerce.Services;
 using Lanvatro.B2B.Ecommerce;
-using Lanvatro.B2B.Ecommerce.Enums;
+using static Lanvatro.B2B.Ecommerce.Enums;
 using Lanvatro.B2B.Ecommerce.Domain;
-using DataContext = Lanvatro.B2B.Ecommerce.DataMapper.Datasource.DataContext;
 using System.Globalization;
 using System.Security.AccessControl;
 using System.Collections.Generic;
@@ -62,7 +61,7 @@ namespace Lanvatro.B2B.UI
         private void Bind()
         {
             this.LanguageList.Items.Clear();
-            foreach (Language li in this.CurrentSite.CurrentLanguageList)
+            foreach (Ecommerce.Domain.Language li in this.CurrentSite.CurrentLanguageList)
             {
                 this.LanguageList.Items.Add(new ListItem(li.LanguageDescription, li.LanguageId.ToString()));
             }

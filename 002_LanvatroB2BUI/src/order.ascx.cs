@@ -11,6 +11,7 @@ using Lanvatro.B2B.Ecommerce.Domain;
 using Lanvatro.B2B.Ecommerce.Services;
 using Lanvatro.B2B.Ecommerce.Settings;
 using Lanvatro.B2B.Web.Webcontrols;
+using Literal = System.Web.UI.WebControls.Literal;
 
 namespace Lanvatro.B2B.UI {
     /// <summary>
@@ -83,7 +84,7 @@ namespace Lanvatro.B2B.UI {
         protected void rpt_ItemDataBound(object sender, RepeaterItemEventArgs e) {
             if (e.Item.ItemType == ListItemType.AlternatingItem || e.Item.ItemType == ListItemType.Item) {
                 var item = e.Item.DataItem as IGrouping<dynamic,WebOrderLine>;
-                var Img = e.Item.FindControl("Img") as Image;
+                var Img = e.Item.FindControl("Img") as System.Web.UI.WebControls.Image;
                 var Description = e.Item.FindControl("Description") as Literal;
                 var SizeList = e.Item.FindControl("SizeList") as Literal;
                 var Price = e.Item.FindControl("Price") as Literal;
@@ -92,7 +93,7 @@ namespace Lanvatro.B2B.UI {
 
                 // Any line of the group's article carries the article data, so the first match is
                 // used.
-                Article article = ((List<Ecommerce.Domain.WebOrderLine>)CurrentOrderLineList).FindAll(ol => ol.ArticleID==item.Key.ArticleID).FirstOrDefault().Article;
+                Ecommerce.Domain.Article article = ((List<Ecommerce.Domain.WebOrderLine>)CurrentOrderLineList).FindAll(ol => ol.ArticleID==item.Key.ArticleID).FirstOrDefault().Article;
                 decimal firstPrice = new decimal();
                 firstPrice = 0M;
                 
@@ -284,7 +285,7 @@ namespace Lanvatro.B2B.UI {
             // Mail lines are grouped by article only, so the same article for different projects
             // becomes one mail row.
             foreach (var item in from ol in orderItems group ol by ol.ArticleID into item select item) {
-                Article article = ((List<Ecommerce.Domain.WebOrderLine>)orderItems).FindAll(ol => ol.ArticleID == item.Key).FirstOrDefault().Article;
+                Ecommerce.Domain.Article article = ((List<Ecommerce.Domain.WebOrderLine>)orderItems).FindAll(ol => ol.ArticleID == item.Key).FirstOrDefault().Article;
                 decimal firstPrice = new decimal();
                 firstPrice = 0M;
 

@@ -7,9 +7,9 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Lanvatro.B2B.Ecommerce.Services;
 using Lanvatro.B2B.Ecommerce.Domain;
-using Lanvatro.B2B.Ecommerce.Enums;
-using DataContext = Lanvatro.B2B.Ecommerce.DataMapper.Datasource.DataContext;
+using static Lanvatro.B2B.Ecommerce.Enums;
 using Lanvatro.B2B.Ecommerce;
+using Literal = System.Web.UI.WebControls.Literal;
 
 namespace Lanvatro.B2B.UI
 {
@@ -114,7 +114,7 @@ namespace Lanvatro.B2B.UI
         {
             WebHelper web = new WebHelper();
 
-            this.rpt.DataSource = Ecommerce.Services.WebOrder.Get(0, web.CurrentCustomer.CustomerLoginId, eBool.True, eBool.False);
+            this.rpt.DataSource = Ecommerce.Services.WebOrder.Get(0, web.CurrentCustomer.CustomerLoginId, eBool.Yes, eBool.No);
             this.rpt.DataBind();
         }
 

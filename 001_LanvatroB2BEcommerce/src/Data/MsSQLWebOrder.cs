@@ -23,7 +23,7 @@ namespace Lanvatro.B2B.Ecommerce.Data
         /// <returns></returns>
         public IDataReader Get(int orderId, int customerLoginId, Enums.eBool processed, Enums.eBool deleted)
         {
-            // Each filter is sent only when it narrows the result; an id of zero or less, or Both,
+            // Each filter is sent only when it narrows the result; an id of zero or less, or Unknown,
             // leaves the parameter out so the procedure's own default applies.
             using (var sp = new StoredProcedure("B2B.uspOrder_Get"))
             {
@@ -37,13 +37,13 @@ namespace Lanvatro.B2B.Ecommerce.Data
                     sp.AddParameter("@CustomerLoginId", ParameterDirection.Input, customerLoginId);
                 }
 
-                if (processed != Enums.eBool.Both)
+                if (processed != Enums.eBool.Unknown)
                 {
-                    // Yes maps to true and No to false; Both never reaches this line.
+                    // Yes maps to true and No to false; Unknown never reaches this line.
                     sp.AddParameter("@Processed", ParameterDirection.Input, processed == Enums.eBool.Yes);
                 }
 
-                if (deleted != Enums.eBool.Both)
+                if (deleted != Enums.eBool.Unknown)
                 {
                     sp.AddParameter("@Deleted", ParameterDirection.Input, deleted == Enums.eBool.Yes);
                 }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
-using Lanvatro.B2B.Ecommerce.Domain.Enums;
+using static Lanvatro.B2B.Ecommerce.Enums;
 
 namespace Lanvatro.B2B.Ecommerce.Interfaces
 {

@@ -1,6 +1,6 @@
 using System.Data;
 using Lanvatro.B2B.Ecommerce.Domain;
-using Lanvatro.B2B.Ecommerce.Domain.Enums;
+using static Lanvatro.B2B.Ecommerce.Enums;
 
 namespace Lanvatro.B2B.Ecommerce.Interfaces
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Lanvatro.B2B.Ecommerce.Domain;
-using Lanvatro.B2B.Ecommerce.Domain.Enums;
+using static Lanvatro.B2B.Ecommerce.Enums;
 
 namespace Lanvatro.B2B.Ecommerce.Interfaces
 {

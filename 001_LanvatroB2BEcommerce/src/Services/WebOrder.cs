@@ -11,7 +11,7 @@ namespace Lanvatro.B2B.Ecommerce.Services
 {
     public sealed class WebOrder : BaseManager
     {
-        public static WebOrderList Get(int orderId, int customerLoginId, Enums.eBool processed, Enums.eBool deleted)
+        public static WebOrderList Get(int orderId, int customerLoginId = 0, Enums.eBool processed = Enums.eBool.Unknown, Enums.eBool deleted = Enums.eBool.Unknown)
         {
             return BaseManager.GetList<WebOrderList, Domain.WebOrder>(Engine.Instance().WebOrderInstance().Get(orderId, customerLoginId, processed, deleted));
         }
@@ -21,7 +21,7 @@ namespace Lanvatro.B2B.Ecommerce.Services
             return BaseManager.GetObject<Domain.WebOrder>(Engine.Instance().WebOrderInstance().GetCurrent(customerLoginId));
         }
 
-        public static int Save(int orderId, int customerLoginId, int customerId, int customerDeliveryAddressId, bool processed, bool deleted)
+        public static int Save(int orderId, int customerLoginId, int customerId, int customerDeliveryAddressId, bool processed = false, bool deleted = false)
         {
             return Engine.Instance().WebOrderInstance().Save(orderId, customerLoginId, customerId, customerDeliveryAddressId, processed, deleted);
         }

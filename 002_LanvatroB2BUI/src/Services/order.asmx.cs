@@ -6,7 +6,6 @@ using System.Web.Services;
 using Lanvatro.B2B.Ecommerce.Services;
 using Lanvatro.B2B.Ecommerce.Domain;
 using System.Web.Script.Serialization;
-using DataContext = Lanvatro.B2B.Ecommerce.DataMapper.Datasource.DataContext;
 using Ecommerce = Lanvatro.B2B.Ecommerce;
 using System.Globalization;
 

@@ -7,6 +7,7 @@ using Lanvatro.B2B.Ecommerce;
 using Lanvatro.B2B.Ecommerce.Domain;
 using Lanvatro.B2B.Ecommerce.Settings;
 using Lanvatro.B2B.Web.Webcontrols;
+using Literal = System.Web.UI.WebControls.Literal;
 using BrandService = Lanvatro.B2B.Ecommerce.Services.Brand;
 using CustomerProjectService = Lanvatro.B2B.Ecommerce.Services.CustomerProject;
 

@@ -9,7 +9,7 @@ using Lanvatro.B2B.Ecommerce.Domain;
 using Lanvatro.B2B.Ecommerce.Settings;
 using System.Globalization;
 using System.IO;
-using B2BUI;
+using Literal = System.Web.UI.WebControls.Literal;
 
 namespace Lanvatro.B2B.UI.controls
 {
@@ -17,9 +17,9 @@ namespace Lanvatro.B2B.UI.controls
     {
         public bool IsIframe { get; set; }
 
-        private Article currentArticle;
+        private Ecommerce.Domain.Article currentArticle;
 
-		public Article CurrentArticle
+		public Ecommerce.Domain.Article CurrentArticle
         {
             get
             {

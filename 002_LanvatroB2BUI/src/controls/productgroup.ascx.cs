@@ -6,6 +6,7 @@ using System.Web.UI.WebControls;
 using Lanvatro.B2B.Ecommerce.Domain;
 using Lanvatro.B2B.Ecommerce.Settings;
 using System.Globalization;
+using Literal = System.Web.UI.WebControls.Literal;
 
 namespace Lanvatro.B2B.UI.controls
 {

@@ -1,0 +1,1 @@
+<%@ Application Language="C#" Inherits="Lanvatro.B2B.UI.Global" %>
