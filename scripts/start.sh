@@ -24,7 +24,7 @@ as_postgres() {
     if [ "$(id -u)" = 0 ]; then runuser -u postgres -- "$@"; else "$@"; fi
 }
 psql_b2b() {
-    PGPASSWORD=b2b psql -q -v ON_ERROR_STOP=1 -h 127.0.0.1 -p $PGPORT -U b2b -d b2b "$@"
+    PGPASSWORD=b2b PGOPTIONS='-c client_min_messages=warning' psql -q -v ON_ERROR_STOP=1 -h 127.0.0.1 -p $PGPORT -U b2b -d b2b "$@"
 }
 running() {
     [ -f "$RUN/$1.pid" ] && kill -0 "$(cat "$RUN/$1.pid")" 2>/dev/null
