@@ -18,7 +18,7 @@ SMTPPORT=2525
 WEBPORT=8080
 FASTCGIPORT=9000
 PGBIN=$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)
-mkdir -p "$RUN/mail" "$RUN/pgsocket"
+mkdir -p "$RUN/mail/tmp" "$RUN/mail/new" "$RUN/mail/cur" "$RUN/pgsocket"
 
 as_postgres() {
     if [ "$(id -u)" = 0 ]; then runuser -u postgres -- "$@"; else "$@"; fi

@@ -302,7 +302,7 @@ namespace Lanvatro.B2B.UI {
                     "<tr><td><img src=\"{5}{0}\" /></td><td><span class=\"order-description\">{1}</span><span class=\"order-size-list\">{2} {3}</span></td><td class=\"orderitem3-3\">{4}</td></tr>",
                     WebHelper.GetArticleImage(article.ArticleCode, false),
                     string.Format(CultureInfo.InvariantCulture, "{0} {1}", article.Model, article.Color),
-                    CurrentSite.CurrentLiteralList.Find("order.sizelist.title", string.Empty),
+                    CurrentSite.CurrentLiteralList.Find("order.sizelist.title", string.Empty).Value,
                     sizeList,
                     WebHelper.ShowPrice(firstPrice),
                     Config.HostName);

@@ -60,13 +60,9 @@ namespace Lanvatro.B2B.UI.Services
 
                 foreach (var size in item)
                 {
-                    Size s = size.Article.ArticleSizeList.Find(s1 => s1.ArticleSizeId == size.ArticleSizeId);
-                    if (s != null)
-                    {
-                        tdSizeName = string.Format(CultureInfo.InvariantCulture, "<td>{0}</td>", s.SizeName);
-                        tdQuantity = string.Format(CultureInfo.InvariantCulture, "<td>{0}</td>", size.Quantity);
-                        p += (decimal)(size.Quantity * size.Price);
-                    }
+                    tdSizeName += string.Format(CultureInfo.InvariantCulture, "<td>{0}</td>", size.SizeName);
+                    tdQuantity += string.Format(CultureInfo.InvariantCulture, "<td>{0}</td>", size.Quantity);
+                    p += (decimal)(size.Quantity * size.Price);
                 }
 
                 string divSizes = string.Format(CultureInfo.InvariantCulture, "<table><tr>{0}</tr><tr>{1}</tr></table>", tdSizeName, tdQuantity);

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="Lanvatro.B2B.UI.Services.article" %>

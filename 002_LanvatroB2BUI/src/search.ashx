@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" Class="Lanvatro.B2B.UI.AutocompleteModel" %>
