@@ -72,7 +72,9 @@ INSERT INTO b2b.articlesize (articlesizeid, articleid, sizename, sequence, price
     (6, 2, '48', 1, 35.00, 100),
     (7, 2, '50', 2, 35.00, 5),
     (8, 3, 'M', 1, 25.00, 30),
-    (9, 4, 'L', 1, 80.00, 10);
+    (9, 4, 'S', 1, 80.00, 10),
+    (10, 4, 'M', 2, 80.00, 10),
+    (11, 4, 'L', 3, 80.00, 10);
 
 INSERT INTO b2b.norm (normid, normcd) VALUES (1, 'EN343'), (2, 'EN471');
 INSERT INTO b2b.normtranslation (normid, languagecode, description) VALUES
