@@ -6,7 +6,8 @@
 #   web site        002_LanvatroB2BUI/src as an ASP.NET application of Debian's fastcgi-mono-server4
 #                   (127.0.0.1:9000), behind nginx on http://127.0.0.1:8080. Debian's xsp4 does not
 #                   start under Debian's Mono 6.8 (it needs TLS types that Mono.Security no longer has).
-# --test-data reloads the schema with the tests' small data set (tests/data/shop.sql).
+# --test-data reloads the schema with the tests' small data set (tests/data/shop.sql) and empties the
+# mail folder, whose order numbers start again.
 # scripts/stop.sh stops it all.
 set -euo pipefail
 cd "$(dirname "$0")/.."
@@ -60,6 +61,7 @@ if [ $fresh = 1 ]; then
 fi
 if [ "${1:-}" = "--test-data" ]; then
     psql_b2b -f 001_LanvatroB2BEcommerce/sql/b2b.sql -f tests/data/shop.sql >/dev/null
+    rm -f "$RUN"/mail/new/* "$RUN"/mail/cur/* "$RUN"/mail/tmp/*
 fi
 
 if ! running sqlserver; then
