@@ -22,10 +22,12 @@ function callService(url, data, success) {
 
 // The login button of login.aspx.
 function tryToLogOn() {
-    callService('/login.asmx/TryLogon', {
+    var languageId = parseInt($('#LanguageList').val(), 10);
+    // The message of a failed log-on comes in the chosen language ("l").
+    callService('/login.asmx/TryLogon?l=' + languageId, {
         login: $('#UserName').val(),
         password: $('#Password').val(),
-        languageId: parseInt($('#LanguageList').val(), 10),
+        languageId: languageId,
         rememberMe: $('#RememberMe').is(':checked')
     }, function (status) {
         if (status.Failed) {
