@@ -431,47 +431,34 @@ $$ LANGUAGE sql;
 
 -- Orders
 
-CREATE FUNCTION b2b.order_rows()
-RETURNS TABLE ("B2BOrderID" integer, "CustomerLoginId" integer, "CustomerID" integer, "CustomerDeliveryaddressID" integer,
-               "B2B_Processed" boolean, "Odr_OrderNR" text, "UpdatedAt" timestamp, "TotalPrice" numeric, "DiscountPrice" numeric,
-               "Reference" text, "Deleted" boolean) AS $$
-    SELECT b2borderid, customerloginid, customerid, customerdeliveryaddressid, b2b_processed, odr_ordernr, updatedat,
-           totalprice, discountprice, reference, deleted
-    FROM b2b.b2border;
+-- The order columns Domain.WebOrder reads.
+CREATE TYPE b2b.weborder AS ("B2BOrderID" integer, "CustomerLoginId" integer, "CustomerID" integer, "CustomerDeliveryaddressID" integer,
+                             "B2B_Processed" boolean, "Odr_OrderNR" text, "UpdatedAt" timestamp, "TotalPrice" numeric, "DiscountPrice" numeric,
+                             "Reference" text);
+
+CREATE FUNCTION b2b.usporder_get(orderid integer DEFAULT NULL, customerloginid integer DEFAULT NULL, processed boolean DEFAULT NULL, deleted boolean DEFAULT NULL)
+RETURNS SETOF b2b.weborder AS $$
+    SELECT o.b2borderid, o.customerloginid, o.customerid, o.customerdeliveryaddressid, o.b2b_processed, o.odr_ordernr,
+           o.updatedat, o.totalprice, o.discountprice, o.reference
+    FROM b2b.b2border o
+    WHERE (usporder_get.orderid IS NULL OR o.b2borderid = usporder_get.orderid)
+      AND (usporder_get.customerloginid IS NULL OR o.customerloginid = usporder_get.customerloginid)
+      AND (usporder_get.processed IS NULL OR o.b2b_processed = usporder_get.processed)
+      AND (usporder_get.deleted IS NULL OR o.deleted = usporder_get.deleted)
+    ORDER BY o.updatedat DESC, o.b2borderid DESC;
 $$ LANGUAGE sql;
 
 -- The customer's open order (not placed, not deleted), made when there is none.
 CREATE FUNCTION b2b.usporder_getcurrent(customerloginid integer)
-RETURNS TABLE ("B2BOrderID" integer, "CustomerLoginId" integer, "CustomerID" integer, "CustomerDeliveryaddressID" integer,
-               "B2B_Processed" boolean, "Odr_OrderNR" text, "UpdatedAt" timestamp, "TotalPrice" numeric, "DiscountPrice" numeric,
-               "Reference" text) AS $$
+RETURNS SETOF b2b.weborder AS $$
 BEGIN
-    IF NOT EXISTS (SELECT 1 FROM b2b.b2border o WHERE o.customerloginid = usporder_getcurrent.customerloginid AND NOT o.b2b_processed AND NOT o.deleted) THEN
+    IF NOT EXISTS (SELECT 1 FROM b2b.usporder_get(NULL, usporder_getcurrent.customerloginid, false, false)) THEN
         INSERT INTO b2b.b2border (customerloginid, customerid)
         SELECT l.customerloginid, l.customerid FROM b2b.customerlogin l WHERE l.customerloginid = usporder_getcurrent.customerloginid;
     END IF;
-    RETURN QUERY
-        SELECT o."B2BOrderID", o."CustomerLoginId", o."CustomerID", o."CustomerDeliveryaddressID", o."B2B_Processed", o."Odr_OrderNR",
-               o."UpdatedAt", o."TotalPrice", o."DiscountPrice", o."Reference"
-        FROM b2b.order_rows() o
-        WHERE o."CustomerLoginId" = usporder_getcurrent.customerloginid AND NOT o."B2B_Processed" AND NOT o."Deleted"
-        ORDER BY o."B2BOrderID" LIMIT 1;
+    RETURN QUERY SELECT * FROM b2b.usporder_get(NULL, usporder_getcurrent.customerloginid, false, false) LIMIT 1;
 END;
 $$ LANGUAGE plpgsql;
-
-CREATE FUNCTION b2b.usporder_get(orderid integer DEFAULT NULL, customerloginid integer DEFAULT NULL, processed boolean DEFAULT NULL, deleted boolean DEFAULT NULL)
-RETURNS TABLE ("B2BOrderID" integer, "CustomerLoginId" integer, "CustomerID" integer, "CustomerDeliveryaddressID" integer,
-               "B2B_Processed" boolean, "Odr_OrderNR" text, "UpdatedAt" timestamp, "TotalPrice" numeric, "DiscountPrice" numeric,
-               "Reference" text) AS $$
-    SELECT o."B2BOrderID", o."CustomerLoginId", o."CustomerID", o."CustomerDeliveryaddressID", o."B2B_Processed", o."Odr_OrderNR",
-           o."UpdatedAt", o."TotalPrice", o."DiscountPrice", o."Reference"
-    FROM b2b.order_rows() o
-    WHERE (usporder_get.orderid IS NULL OR o."B2BOrderID" = usporder_get.orderid)
-      AND (usporder_get.customerloginid IS NULL OR o."CustomerLoginId" = usporder_get.customerloginid)
-      AND (usporder_get.processed IS NULL OR o."B2B_Processed" = usporder_get.processed)
-      AND (usporder_get.deleted IS NULL OR o."Deleted" = usporder_get.deleted)
-    ORDER BY o."UpdatedAt" DESC, o."B2BOrderID" DESC;
-$$ LANGUAGE sql;
 
 -- Id 0 adds an order.
 CREATE FUNCTION b2b.usporder_save(INOUT orderid integer, customerloginid integer, customerid integer, customerdeliveryaddressid integer,

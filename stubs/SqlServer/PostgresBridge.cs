@@ -72,7 +72,7 @@ namespace SqlServerStandIn
                         Tokens.ReturnValue(reply, i, parameters[i], value);
                     }
                 }
-                reply.Append(Tokens.Done(0, 0, 0, 0xFE));
+                reply.Bytes(Tokens.Done(0, 0, 0, 0xFE));
             }
             catch (Exception e) when (e is PostgresException || e is ProcedureException || e is NpgsqlException || e is InvalidCastException || e is FormatException)
             {
@@ -80,7 +80,7 @@ namespace SqlServerStandIn
                 int number = e is ProcedureException pe ? pe.Number : 50000;
                 string message = e is PostgresException pg ? pg.MessageText + " (" + pg.SqlState + ")" : e.Message;
                 Tokens.Error(reply, number, message, procedure);
-                reply.Append(Tokens.Done(Tokens.DoneError, 0, 0, 0xFE));
+                reply.Bytes(Tokens.Done(Tokens.DoneError, 0, 0, 0xFE));
             }
             return reply.ToArray();
         }
@@ -179,7 +179,7 @@ namespace SqlServerStandIn
             var types = columns.Select(c => c.Type).ToList();
             foreach (object[] row in rows)
                 Tokens.Row(w, types, row);
-            w.Append(Tokens.Done(Tokens.DoneMore | Tokens.DoneCount, SelectCommand, rows.Count, 0xFF));
+            w.Bytes(Tokens.Done(Tokens.DoneMore | Tokens.DoneCount, SelectCommand, rows.Count, 0xFF));
         }
     }
 

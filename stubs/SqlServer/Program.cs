@@ -80,7 +80,7 @@ namespace SqlServerStandIn
                         case MessageBatch:
                             var reply = new TdsWriter();
                             Tokens.Error(reply, 50000, "This stand-in runs stored procedures only, no SQL batches.", "");
-                            reply.Append(Tokens.Done(Tokens.DoneError, 0, 0));
+                            reply.Bytes(Tokens.Done(Tokens.DoneError, 0, 0));
                             await SendAsync(reply.ToArray());
                             break;
                         default:
@@ -143,9 +143,9 @@ namespace SqlServerStandIn
             ack.Bytes(new byte[] { 15, 0, 0x07, 0xD0 });
             w.Byte(0xAD);
             w.UInt16(ack.Length);
-            w.Append(ack.ToArray());
+            w.Bytes(ack.ToArray());
 
-            w.Append(Tokens.Done(0, 0, 0));
+            w.Bytes(Tokens.Done(0, 0, 0));
             return w.ToArray();
         }
 

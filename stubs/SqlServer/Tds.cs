@@ -44,7 +44,6 @@ namespace SqlServerStandIn
 
         public void Byte(int value) => stream.WriteByte((byte)value);
         public void Bytes(byte[] value) => stream.Write(value);
-        public void Append(byte[] value) => stream.Write(value);
         public void UInt16(int value) => stream.Write(BitConverter.GetBytes((ushort)value));
         public void UInt16BigEndian(int value) { Byte(value >> 8); Byte(value); }
         public void Int32(int value) => stream.Write(BitConverter.GetBytes(value));
@@ -77,7 +76,7 @@ namespace SqlServerStandIn
             body.BVarChar(oldValue);
             w.Byte(0xE3);
             w.UInt16(body.Length);
-            w.Append(body.ToArray());
+            w.Bytes(body.ToArray());
         }
 
         public static void EnvChangeCollation(TdsWriter w, byte[] collation)
@@ -102,7 +101,7 @@ namespace SqlServerStandIn
             body.Int32(1);
             w.Byte(0xAA);
             w.UInt16(body.Length);
-            w.Append(body.ToArray());
+            w.Bytes(body.ToArray());
         }
 
         public static void ColumnMetadata(TdsWriter w, IList<(string Name, TdsType Type)> columns)
