@@ -341,11 +341,11 @@ $$ LANGUAGE sql;
 -- stands in for the general text.
 CREATE FUNCTION b2b.article_rows(ids b2b.idlist[], projectlist text)
 RETURNS TABLE ("ArticleID" integer, "ArticleCD" text, "Composition" text, "Model" text, "Color" text, "ArticleImage" text,
-               "B2btypeID" integer, "generalText" text, "Info" text, "BrandTitle" text) AS $$
+               "B2btypeID" integer, "generalText" text, "Info" text, "BrandID" integer, "BrandTitle" text) AS $$
     SELECT a.articleid, a.articlecd, a.composition, a.model, a.color, a.articleimage, a.b2btypeid,
            coalesce((SELECT p.generaltext FROM b2b.customerprojectarticle p
                      WHERE p.articleid = a.articleid AND p.customerprojectid = (b2b.list_ids(projectlist))[1]), a.generaltext),
-           a.info, b.brandtitle
+           a.info, b.brandid, b.brandtitle
     FROM unnest(ids) i
     JOIN b2b.article a ON a.articleid = i.id
     JOIN b2b.brand b ON b.brandid = a.brandid

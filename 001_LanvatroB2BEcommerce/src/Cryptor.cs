@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Security.Cryptography;
 using System.IO;
+using Lanvatro.B2B.Ecommerce.Settings;
 
 namespace Lanvatro.B2B.Ecommerce
 {
@@ -24,10 +25,11 @@ namespace Lanvatro.B2B.Ecommerce
 
             TripleDESCryptoServiceProvider cServiceProvider = new TripleDESCryptoServiceProvider();
             #endregion
-            #region Create a CryptoStream object from tdes.Key tdes.IV
+            #region Create a CryptoStream object from the configured key and tdes.IV
 
-            // Create a CryptoStream object from tdes.Key tdes.IV.
-            CryptoStream cryptoStream = new CryptoStream(ms, cServiceProvider.CreateEncryptor(tdes.Key, tdes.IV),
+            // Create a CryptoStream object from the configured key and tdes.IV. The key is never
+            // written to the output.
+            CryptoStream cryptoStream = new CryptoStream(ms, cServiceProvider.CreateEncryptor(Convert.FromBase64String(Config.CryptorKey), tdes.IV),
                   CryptoStreamMode.Write);
 
             #endregion
@@ -44,13 +46,11 @@ namespace Lanvatro.B2B.Ecommerce
             cryptoStream.Close();
 
             #endregion
-            Byte[] res = new Byte[tdes.Key.Length + tdes.IV.Length + encrypted.Length];
+            Byte[] res = new Byte[tdes.IV.Length + encrypted.Length];
 
-            tdes.Key.CopyTo(res, 0);
+            tdes.IV.CopyTo(res, 0);
 
-            tdes.IV.CopyTo(res, tdes.Key.Length);
-
-            encrypted.CopyTo(res, tdes.Key.Length + tdes.IV.Length);
+            encrypted.CopyTo(res, tdes.IV.Length);
 
             return Convert.ToBase64String(res);
         }
@@ -61,14 +61,13 @@ namespace Lanvatro.B2B.Ecommerce
 
             MemoryStream ms = new MemoryStream(arr);
 
-            Byte[] key = new Byte[24];
+            Byte[] key = Convert.FromBase64String(Config.CryptorKey);
             Byte[] iv = new Byte[8];
-            Byte[] encrypted = new Byte[arr.Length - (key.Length + iv.Length)];
+            Byte[] encrypted = new Byte[arr.Length - iv.Length];
 
             ms.Position = 0;
-            ms.Read(key, 0, 24);
             ms.Read(iv, 0, 8);
-            ms.Read(encrypted, 0, arr.Length - (key.Length + iv.Length));
+            ms.Read(encrypted, 0, arr.Length - iv.Length);
 
             MemoryStream cms = new MemoryStream();
 
@@ -77,9 +76,9 @@ namespace Lanvatro.B2B.Ecommerce
 
             TripleDESCryptoServiceProvider tdes = new TripleDESCryptoServiceProvider();
             #endregion
-            #region Create a CryptoStream object from tdes.Key tdes.IV
+            #region Create a CryptoStream object from the configured key and the IV
 
-            // Create a CryptoStream object from tdes.Key tdes.IV.
+            // Create a CryptoStream object from the configured key and the IV.
             CryptoStream cryptoStream = new CryptoStream(cms, tdes.CreateDecryptor(key, iv), CryptoStreamMode.Write);
 
             #endregion

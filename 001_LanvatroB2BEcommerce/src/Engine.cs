@@ -85,12 +85,12 @@ namespace Lanvatro.B2B.Ecommerce
                 {
                     LanguageList languageList = CurrentLanguageList;
 
-                    if (HttpContext.Current != null && !string.IsNullOrEmpty(HttpContext.Current.Request.QueryString["l"]))
+                    int languageId;
+                    if (HttpContext.Current != null && int.TryParse(HttpContext.Current.Request.QueryString["l"], NumberStyles.Integer, CultureInfo.CurrentCulture, out languageId))
                     {
                         // The query value "l" is matched against the loaded language ids. If it is
-                        // not an integer, int.Parse throws. If it has no match, the first language
-                        // is used instead.
-                        Language match = languageList.Find(l => l.LanguageId == int.Parse(HttpContext.Current.Request.QueryString["l"], CultureInfo.CurrentCulture));
+                        // not an integer or has no match, the first language is used instead.
+                        Language match = languageList.Find(l => l.LanguageId == languageId);
                         if (match != null)
                         {
                             currentLanguage = match;

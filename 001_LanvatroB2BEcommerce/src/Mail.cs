@@ -109,9 +109,18 @@ namespace Lanvatro.B2B.Ecommerce
             }
 
             SmtpClient client = new SmtpClient();
-            client.DeliveryMethod = SmtpDeliveryMethod.Network;
-            client.Host = Config.SmtpServer;
-            client.Send(message);
+            try
+            {
+                client.DeliveryMethod = SmtpDeliveryMethod.Network;
+                client.Host = Config.SmtpServer;
+                client.Send(message);
+            }
+            finally
+            {
+                // Releases the attachment files and the connection, also when the send fails.
+                message.Dispose();
+                client.Dispose();
+            }
 
         }
 

@@ -56,6 +56,7 @@ namespace Lanvatro.B2B.Tests
             Assert.Equal("Winter jacket", parka.TypeDescriptionList.Single(d => d.LanguageCode == "en").Description);
             Assert.Equal("Cargo", articles[0].Model);
             Assert.Equal(35m, articles[0].ArticleSizeList[0].Price);
+            Assert.Equal(2, Services.Article.GetArticleList(new List<int> { 4 }, 1, string.Empty, string.Empty).Single().Brand.BrandId);
         }
 
         [Fact]
@@ -141,10 +142,15 @@ namespace Lanvatro.B2B.Tests
         }
 
         [Fact]
-        public void AFailingProcedure_SurfacesAsSqlException()
+        public void AFailingProcedure_SurfacesAsSqlException_AndGivesItsConnectionBack()
         {
-            var error = Assert.Throws<SqlException>(() => Services.WebOrder.CreateOrder(999999, "REF", string.Empty));
-            Assert.Contains("999999", error.Message);
+            // More failures than the tests' connection pool holds (App.config: Max Pool Size=5).
+            for (int i = 0; i < 6; i++)
+            {
+                var error = Assert.Throws<SqlException>(() => Services.WebOrder.CreateOrder(999999, "REF", string.Empty));
+                Assert.Contains("999999", error.Message);
+            }
+            Assert.Equal("orders@acme.test", Services.Customer.GetEmailAddress(1));
         }
     }
 }

@@ -74,12 +74,14 @@ namespace Lanvatro.B2B.Tests
         }
 
         [Fact]
-        public void EncryptAndDecrypt_GiveBackTheText_WithANewKeyEachTime()
+        public void EncryptAndDecrypt_GiveBackTheText_WithANewIVEachTime_AndNoKeyInTheOutput()
         {
             string first = Cryptor.Encrypt("buyer@acme.test|€ 12,50");
             string second = Cryptor.Encrypt("buyer@acme.test|€ 12,50");
 
             Assert.NotEqual(first, second);
+            // The 8-byte IV and the 32 bytes of cipher text of the 24 bytes of text, nothing more.
+            Assert.Equal(8 + 32, Convert.FromBase64String(first).Length);
             Assert.Equal("buyer@acme.test|€ 12,50", Cryptor.Decrypt(first));
             Assert.Equal("buyer@acme.test|€ 12,50", Cryptor.Decrypt(second));
         }

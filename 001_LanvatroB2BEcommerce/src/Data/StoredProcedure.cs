@@ -149,10 +149,20 @@ namespace Lanvatro.B2B.Ecommerce.Data
                 isOwnerOfConnection = true;
             }
             SqlDataReader returnValue;
-            if (isOwnerOfConnection)
-                returnValue = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-            else
-                returnValue = cmd.ExecuteReader();
+            try
+            {
+                if (isOwnerOfConnection)
+                    returnValue = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                else
+                    returnValue = cmd.ExecuteReader();
+            }
+            catch
+            {
+                // Without a reader nothing else closes the connection.
+                if (isOwnerOfConnection)
+                    con.Close();
+                throw;
+            }
 
             foreach (SqlParameter param in cmd.Parameters)
             {
@@ -175,7 +185,7 @@ namespace Lanvatro.B2B.Ecommerce.Data
             SqlCommand cmd = con.CreateCommand();
 
             // The connection is opened before parameters are added, but that order makes no
-            // difference. If the command throws, Close below is skipped.
+            // difference. It is closed even when the command throws.
             con.Open();
 
             cmd.CommandType = CommandType.StoredProcedure;
@@ -189,9 +199,15 @@ namespace Lanvatro.B2B.Ecommerce.Data
             cmd.Parameters.Add(new SqlParameter("@@nvErrorMessage", SqlDbType.NVarChar, 2048));
             cmd.Parameters["@@nvErrorMessage"].Direction = ParameterDirection.Output;
 
-            object returnValue = cmd.ExecuteScalar();
-            con.Close();
-            return returnValue;
+            try
+            {
+                object returnValue = cmd.ExecuteScalar();
+                return returnValue;
+            }
+            finally
+            {
+                con.Close();
+            }
         }
 
         /// <summary>
@@ -220,7 +236,14 @@ namespace Lanvatro.B2B.Ecommerce.Data
                 cmd.Parameters["@@nvErrorMessage"].Direction = ParameterDirection.Output;
             }
 
-            cmd.ExecuteNonQuery();
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                con.Close();
+            }
 
             // Output values are read after the command finishes, so OutputParameters is filled
             // before the method returns.
@@ -231,8 +254,6 @@ namespace Lanvatro.B2B.Ecommerce.Data
                     OutputParameters.Add(param.ParameterName, param.Value);
                 }
             }
-
-            con.Close();
         }
 
 

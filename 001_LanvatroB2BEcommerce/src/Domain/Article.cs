@@ -162,9 +162,8 @@ namespace Lanvatro.B2B.Ecommerce.Domain
             {
                 Info = CheckDrValue<string>( reader["Info"] );
             }
-            // BrandId is filled from the ArticleID column, not from a brand id column; the backing
-            // field is set directly, replacing any brand assigned before.
-            brand = new Brand( ) { BrandId = CheckDrValue<int>( reader["ArticleID"] ), BrandTitle = CheckDrValue<string>( reader["BrandTitle"] ) };
+            // The backing field is set directly, replacing any brand assigned before.
+            brand = new Brand( ) { BrandId = CheckDrValue<int>( reader["BrandID"] ), BrandTitle = CheckDrValue<string>( reader["BrandTitle"] ) };
         }
     }
 }

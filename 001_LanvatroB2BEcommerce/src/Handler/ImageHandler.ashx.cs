@@ -82,9 +82,14 @@ namespace Lanvatro.B2B.Ecommerce.Handler
                         g.DrawImage(originalImage, smallImageRectangle, 0, 0, originalImage.Width, originalImage.Height, GraphicsUnit.Pixel);
 
                         smallImage.Save(destinationImageMemory, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        g.Dispose();
+                        smallImage.Dispose();
                     }
                     else
                         originalImage.Save(destinationImageMemory, System.Drawing.Imaging.ImageFormat.Jpeg);
+
+                    originalImage.Dispose();
+                    source.Close();
 
                     imageBuffer = destinationImageMemory.ToArray();
 

@@ -37,40 +37,45 @@ namespace Lanvatro.B2B.Ecommerce.Services
 
             IDataReader dr = Engine.Instance().WebOrderInstance().GetItems(orderId);
 
-            while (dr.Read())
-            {
-                webOrderLines.Add(new WebOrderLine(dr));
-            }
-
-            if (dr.NextResult())
+            try
             {
                 while (dr.Read())
                 {
-                    Domain.Article article = new Domain.Article(dr);
-
-                    WebOrderLine orderLine = webOrderLines.Find(ol => ol.ArticleID == article.ArticleId);
-
-                    if (orderLine != null)
-                        orderLine.Article = article;
+                    webOrderLines.Add(new WebOrderLine(dr));
                 }
-            }
 
-            if (dr.NextResult())
-            {
-                while (dr.Read())
+                if (dr.NextResult())
                 {
-                    ArticleTranslation translation = new ArticleTranslation(dr);
-                    foreach (var item in webOrderLines)
+                    while (dr.Read())
                     {
-                        if (item.ArticleID == translation.Id)
-                            item.Article.DescriptionList.Add(translation);
+                        Domain.Article article = new Domain.Article(dr);
+
+                        WebOrderLine orderLine = webOrderLines.Find(ol => ol.ArticleID == article.ArticleId);
+
+                        if (orderLine != null)
+                            orderLine.Article = article;
+                    }
+                }
+
+                if (dr.NextResult())
+                {
+                    while (dr.Read())
+                    {
+                        ArticleTranslation translation = new ArticleTranslation(dr);
+                        foreach (var item in webOrderLines)
+                        {
+                            if (item.ArticleID == translation.Id)
+                                item.Article.DescriptionList.Add(translation);
+                        }
                     }
                 }
             }
-
-            if (!dr.IsClosed)
+            finally
             {
-                dr.Close();
+                if (!dr.IsClosed)
+                {
+                    dr.Close();
+                }
             }
 
             return webOrderLines;

@@ -30,6 +30,17 @@ namespace Lanvatro.B2B.Ecommerce.Settings
             }
         }
 
+        /// <summary>
+        /// The Triple DES key of Cryptor, 24 bytes in base64.
+        /// </summary>
+        public static string CryptorKey
+        {
+            get
+            {
+                return ConfigurationManager.AppSettings["CryptorKey"];
+            }
+        }
+
         public static string MailFrom
         {
             get
