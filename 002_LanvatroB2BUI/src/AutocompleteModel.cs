@@ -45,10 +45,10 @@ namespace Lanvatro.B2B.UI
             // return the result to the page
             context.Response.Clear();
             context.Response.ContentType = "application/json";
-            // The length header counts characters, not bytes, so it only matches the body when the
-            // JSON is single-byte. The headers are flushed before the body is written.
+            // The length header counts the bytes of the JSON in the response encoding. The headers
+            // are flushed before the body is written.
             context.Response.AddHeader("content-disposition", "attachment; filename=export.json");
-            context.Response.AddHeader("content-length", JSONString.Length.ToString(System.Globalization.CultureInfo.CurrentCulture));
+            context.Response.AddHeader("content-length", context.Response.ContentEncoding.GetByteCount(JSONString).ToString(System.Globalization.CultureInfo.CurrentCulture));
             context.Response.Flush();
             context.Response.Write(JSONString);
         }

@@ -322,7 +322,7 @@ namespace Lanvatro.B2B.UI
 
         public static string ScriptifyString(string value)
         {
-            return value.Replace("'", "\\'");
+            return value.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n");
         }
 
         private static int NextRandom(int minValue, int maxValue)

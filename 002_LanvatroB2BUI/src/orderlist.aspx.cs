@@ -83,7 +83,7 @@ namespace Lanvatro.B2B.UI
                 HtmlTableCell LineCellD = e.Item.FindControl("LineCellD") as HtmlTableCell;
 
                 OrderCode.Text = item.OrderNumber;
-                OrderDate.Text = item.OrderDate.ToString("dd/MM/yyyy hh:mm:ss");
+                OrderDate.Text = item.OrderDate.ToString("dd/MM/yyyy HH:mm:ss");
 
                 Ecommerce.Domain.DeliveryAddress da = this.CurrentDeliveryAddressList.Find(d => d.DeliveryAddressId == item.CustomerDeliveryAddressId);
                 if (da != null)

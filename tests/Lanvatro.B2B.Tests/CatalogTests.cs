@@ -75,6 +75,9 @@ namespace Lanvatro.B2B.Tests
                 Assert.Equal("jk", result.query);
                 Assert.Equal(new[] { "JK100", "JK400" }, result.suggestions);
                 Assert.Equal(new[] { "1", "4" }, result.data);
+
+                string accented = site.Get("/search.ashx?query=" + System.Uri.EscapeDataString("café")).Content.ReadAsStringAsync().Result;
+                Assert.Equal("{\"query\":\"café\",\"suggestions\":[],\"data\":[]}", accented);
             }
         }
 

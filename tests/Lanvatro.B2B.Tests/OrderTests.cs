@@ -173,6 +173,7 @@ namespace Lanvatro.B2B.Tests
                     + "De bestelling zal blijven bestaan, maar niet meer getoond worden!'," + order.Item1 + ",2)\"", row);
                 Assert.Contains("href=\"/popup/order.aspx?oid=" + order.Item1 + "&l=2&print=1\"", row);
                 Assert.DoesNotContain("showOrder(" + other.Item1 + ")", html);
+                Assert.Contains(">02/03/2026 15:04:05</td>", html);
 
                 site.Page("/orderlist.aspx?action=delete&id=" + other.Item1 + "&l=2");
                 Assert.DoesNotContain("showOrder(" + order.Item1 + ")", site.Page("/orderlist.aspx?action=delete&id=" + order.Item1 + "&l=2"));

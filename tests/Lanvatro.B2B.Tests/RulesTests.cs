@@ -87,6 +87,12 @@ namespace Lanvatro.B2B.Tests
         }
 
         [Fact]
+        public void ScriptifyString_EscapesQuotesBackslashesAndLineBreaks()
+        {
+            Assert.Equal("It\\'s C:\\\\orders\\r\\nnext line", WebHelper.ScriptifyString("It's C:\\orders\r\nnext line"));
+        }
+
+        [Fact]
         public void SequenceSettings_NumberTheIdsInTheirOrder()
         {
             Assert.Equal(new[] { Tuple.Create(1, 1), Tuple.Create(2, 2) }, Config.ProductGroupSequence);

@@ -47,7 +47,7 @@ namespace Lanvatro.B2B.UI.controls
 
         protected override void OnInit(EventArgs e)
         {
-            if (CurrentOrder.CustomerId != new WebHelper().CurrentCustomer.CustomerId)
+            if (CurrentOrder == null || CurrentOrder.CustomerId != new WebHelper().CurrentCustomer.CustomerId)
             {
                 Response.Clear();
                 Response.StatusCode = 401;

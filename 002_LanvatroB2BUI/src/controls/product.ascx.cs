@@ -238,7 +238,7 @@ namespace Lanvatro.B2B.UI.controls
                             {
                                 ProjectPanel.Visible = true;
                                 Project.Text = project.ProjectCD;
-                                ProjectInfo.Text = CurrentArticle.GeneralText.Replace("\n", "<br />");
+                                ProjectInfo.Text = (CurrentArticle.GeneralText ?? string.Empty).Replace("\n", "<br />");
                             }
                             ProjectIdValue.Value = projectId.ToString();
                         }
