@@ -31,11 +31,11 @@ namespace Lanvatro.B2B.Web.Webcontrols {
         }
         
         protected override void Render(HtmlTextWriter writer) {
-            // At render, ToolTip is assigned only after base.Render, so the drawn tooltip is the
-            // one set at pre-render.
+            // The tooltip is assigned before base.Render, so the drawn tooltip matches the
+            // alternate text.
             this.AlternateText = Engine.Instance().CurrentLiteralList.Find(this.code, this.AlternateText).Value;
-            base.Render(writer);
             this.ToolTip = this.AlternateText;
+            base.Render(writer);
         }
     }
 }
