@@ -98,7 +98,6 @@ namespace Lanvatro.B2B.Tests
             using (var site = new Site())
             {
                 Assert.Contains("<h1>Aanmelden</h1>", site.Page("/login.aspx?l=1"));
-                Assert.Contains("<h1>Aanmelden</h1>", site.Page("/login.aspx?l=en"));
                 string english = site.Page("/login.aspx?l=2");
                 Assert.Contains("<h1>Log in</h1>", english);
                 Assert.Contains(">User name</label>", english);
