@@ -3,7 +3,7 @@
 #   PostgreSQL      own cluster in .run/pgdata, 127.0.0.1:54329, database b2b (schema on first start)
 #   SQL Server      the stand-in of stubs/SqlServer on 127.0.0.1:14330, handing calls to PostgreSQL
 #   SMTP            Debian's aiosmtpd on 127.0.0.1:2525, keeping every mail in the Maildir .run/mail
-#   web site        002_LanvatroB2BUI/src as an ASP.NET application of Debian's fastcgi-mono-server4
+#   web site        Lanvatro.B2B.UI/src as an ASP.NET application of Debian's fastcgi-mono-server4
 #                   (127.0.0.1:9000), behind nginx on http://127.0.0.1:8080. Debian's xsp4 does not
 #                   start under Debian's Mono 6.8 (it needs TLS types that Mono.Security no longer has).
 # --test-data reloads the schema with the tests' small data set (tests/data/shop.sql) and empties the
@@ -57,10 +57,10 @@ fi
 if [ $fresh = 1 ]; then
     psql -q -h "$RUN/pgsocket" -p $PGPORT -U postgres -d postgres \
         -c "CREATE ROLE b2b LOGIN PASSWORD 'b2b'" -c "CREATE DATABASE b2b OWNER b2b"
-    psql_b2b -f 001_LanvatroB2BEcommerce/sql/b2b.sql
+    psql_b2b -f Lanvatro.B2B.Ecommerce/sql/b2b.sql
 fi
 if [ "${1:-}" = "--test-data" ]; then
-    psql_b2b -f 001_LanvatroB2BEcommerce/sql/b2b.sql -f tests/data/shop.sql >/dev/null
+    psql_b2b -f Lanvatro.B2B.Ecommerce/sql/b2b.sql -f tests/data/shop.sql >/dev/null
     rm -f "$RUN"/mail/new/* "$RUN"/mail/cur/* "$RUN"/mail/tmp/*
 fi
 
@@ -75,7 +75,7 @@ if ! running smtp; then
 fi
 if ! running web; then
     # The cart's order-file path is built with backslashes; MONO_IOMAP=all lets them stand.
-    cd 002_LanvatroB2BUI/src
+    cd Lanvatro.B2B.UI/src
     MONO_IOMAP=all nohup fastcgi-mono-server4 --applications=/:. --socket=tcp:127.0.0.1:$FASTCGIPORT \
         >"$RUN/web.log" 2>&1 </dev/null &
     echo $! >"$RUN/web.pid"
@@ -104,7 +104,7 @@ http {
             fastcgi_pass 127.0.0.1:$FASTCGIPORT;
             include /etc/nginx/fastcgi_params;
             fastcgi_param PATH_INFO "";
-            fastcgi_param SCRIPT_FILENAME $ROOT/002_LanvatroB2BUI/src\$fastcgi_script_name;
+            fastcgi_param SCRIPT_FILENAME $ROOT/Lanvatro.B2B.UI/src\$fastcgi_script_name;
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Lanvatro.B2B.Tests
         public const string Url = "http://127.0.0.1:8080";
 
         public static readonly string Root = FindRoot();
-        public static readonly string WebRoot = Path.Combine(Root, "002_LanvatroB2BUI", "src");
+        public static readonly string WebRoot = Path.Combine(Root, "Lanvatro.B2B.UI", "src");
 
         public readonly CookieContainer Cookies = new CookieContainer();
         private readonly HttpClient client;
