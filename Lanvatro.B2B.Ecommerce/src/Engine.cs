@@ -22,7 +22,7 @@ namespace Lanvatro.B2B.Ecommerce
 
         internal abstract ILanguage LanguageInstance();
         internal abstract ILiteral LiteralInstance();
-        internal abstract ICompany CommpanyInstance();
+        internal abstract ICompany CompanyInstance();
         internal abstract IImage ImageInstance();
         internal abstract ICustomer CustomerInstance();
         internal abstract IDeliveryAddress DeliveryAddressInstance();

@@ -37,7 +37,7 @@ namespace Lanvatro.B2B.UI
         {
             public const string Action = "action";
             public const string CustomerId = "custid";
-            public const string LanuageId = "l";
+            public const string LanguageId = "l";
             public const string Parameters = "params";
             public const string CatalogType = "ct";
             public const string ProductId = "p";

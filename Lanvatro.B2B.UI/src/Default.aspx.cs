@@ -17,7 +17,7 @@ namespace Lanvatro.B2B.UI
             // the catalog type "your".
             Response.Redirect(string.Format(System.Globalization.CultureInfo.CurrentCulture, "/{0}.aspx?{1}={2}&{3}={4}", 
                 "catalog", 
-                Constants.QueryString.LanuageId, 
+                Constants.QueryString.LanguageId, 
                 CurrentSite.CurrentLanguage.LanguageId, 
                 Constants.QueryString.CatalogType, 
                 "your"));

@@ -41,7 +41,7 @@ namespace Lanvatro.B2B.UI
                     ls.Failed = false;
                     ls.Message = string.Empty;
                     PerformLogin(customerLoginId, languageId, rememberMe);
-                    ls.Url = string.Format(CultureInfo.CurrentCulture, @"/login.aspx?{0}={1}&{2}={3}", Constants.QueryString.LanuageId, languageId, Constants.QueryString.Action, "login");
+                    ls.Url = string.Format(CultureInfo.CurrentCulture, @"/login.aspx?{0}={1}&{2}={3}", Constants.QueryString.LanguageId, languageId, Constants.QueryString.Action, "login");
                     break;
             }
 

@@ -272,11 +272,11 @@ namespace Lanvatro.B2B.UI {
             orderMail = orderMail.Replace("##ORDERNUMBER##", order.OrderNumber);
             orderMail = orderMail.Replace("##TOTALGENERALPRICE##", WebHelper.ShowPrice(order.TotalPrice));
             orderMail = orderMail.Replace("##DISCOUNTTEXT##", CurrentSite.CurrentLiteralList.Find("cart.dicountprice.title", string.Empty).Value);
-            orderMail = orderMail.Replace("##DISCOUNTPRICE##", string.Format("- {0}", WebHelper.ShowPrice(order.DicountPrice)));
+            orderMail = orderMail.Replace("##DISCOUNTPRICE##", string.Format("- {0}", WebHelper.ShowPrice(order.DiscountPrice)));
             orderMail = orderMail.Replace("##TOTALPRICETEXT##", CurrentSite.CurrentLiteralList.Find("cart.totalprice.title", string.Empty).Value);
             // The mailed total is the order total minus the stored discount amount, matching the
             // cart page figure.
-            orderMail = orderMail.Replace("##TOTALPRICE##", WebHelper.ShowPrice(order.TotalPrice - order.DicountPrice));
+            orderMail = orderMail.Replace("##TOTALPRICE##", WebHelper.ShowPrice(order.TotalPrice - order.DiscountPrice));
             orderMail = orderMail.Replace("##IMAGECOLUMN##", CurrentSite.CurrentLiteralList.Find("order.list.image.title", string.Empty).Value);
             orderMail = orderMail.Replace("##DESCRIPTIONCOLUMN##", CurrentSite.CurrentLiteralList.Find("order.list.desscription.title", string.Empty).Value);
             orderMail = orderMail.Replace("##PRICECOLUMN##", CurrentSite.CurrentLiteralList.Find("order.list.price.title", string.Empty).Value);

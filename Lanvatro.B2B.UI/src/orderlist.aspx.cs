@@ -89,7 +89,7 @@ namespace Lanvatro.B2B.UI
                 if (da != null)
                     DeliveryAddress.Text = string.Format(CultureInfo.InvariantCulture, "{0} {1}", da.Name, da.Name2);
 
-                Total.Text = WebHelper.ShowPrice(item.TotalPrice - item.DicountPrice);
+                Total.Text = WebHelper.ShowPrice(item.TotalPrice - item.DiscountPrice);
 
                 Actions.Text = string.Format(CultureInfo.InvariantCulture, @"<img src=""/images/delete.png"" title=""{4}"" onclick=""LogicalDeleteOrder('{0}','{1}',{2},{3})"" /> <a href=""/popup/order.aspx?oid={2}&l={3}&print=1"" target=""_blank""><img src=""/images/print.png"" title=""{5}"" /></a>",
                     this.CurrentWeb.CurrentSite.CurrentLiteralList.Find("orderlist.line.delete.title", "Logisch verwijderen").Value,

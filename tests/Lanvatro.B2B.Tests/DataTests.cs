@@ -101,7 +101,7 @@ namespace Lanvatro.B2B.Tests
             Assert.Equal(2, placed.CustomerDeliveryAddressId);
             Assert.Equal("REF-1", placed.Reference);
             Assert.Equal(153m, placed.TotalPrice);
-            Assert.Equal(15.3m, placed.DicountPrice);
+            Assert.Equal(15.3m, placed.DiscountPrice);
 
             Assert.Contains(Services.WebOrder.Get(0, 1, Enums.eBool.Yes, Enums.eBool.No), o => o.WebOrderId == placed.WebOrderId);
             Assert.DoesNotContain(Services.WebOrder.Get(0, 1, Enums.eBool.No, Enums.eBool.No), o => o.WebOrderId == placed.WebOrderId);

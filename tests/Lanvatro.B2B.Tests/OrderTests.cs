@@ -134,7 +134,7 @@ namespace Lanvatro.B2B.Tests
 
                 WebOrder order = Services.WebOrder.Get(0, 1, Enums.eBool.Yes, Enums.eBool.No).Single(o => o.Reference == reference);
                 Assert.Equal(258m, order.TotalPrice);
-                Assert.Equal(25.8m, order.DicountPrice);
+                Assert.Equal(25.8m, order.DiscountPrice);
                 Assert.Equal(2, order.CustomerDeliveryAddressId);
                 Assert.Contains(string.Format("<a href=\"/popup/order.aspx?oid={0}&l=2\" class=\"iframe\">{1}</a>", order.WebOrderId, order.OrderNumber), html);
                 Assert.Contains(string.Format("<a href=\"/popup/order.aspx?oid={0}&l=2&print=1\" class=\"iframe\">", order.WebOrderId), html);

@@ -8,14 +8,14 @@ namespace Lanvatro.B2B.Ecommerce.Domain
     public class Company : BaseClass
     {
         /// <summary>
-        /// Gets or sets the Treshold Low
+        /// Gets or sets the Threshold Low
         /// </summary>
-        public int TreshholdLow { get; set; }
+        public int ThresholdLow { get; set; }
 
         /// <summary>
-        /// Gets or sets the Treshold High
+        /// Gets or sets the Threshold High
         /// </summary>
-        public int TreshholdHigh { get; set; }
+        public int ThresholdHigh { get; set; }
 
         /// <summary>
         /// Gets or sets the Discount price
@@ -43,8 +43,8 @@ namespace Lanvatro.B2B.Ecommerce.Domain
                 return;
 
             // Null or unconvertible values become 0.
-            TreshholdLow = CheckDrValue<int>( reader["Com_ThresholdLow"] );
-            TreshholdHigh = CheckDrValue<int>( reader["Com_ThresholdHigh"] );
+            ThresholdLow = CheckDrValue<int>( reader["Com_ThresholdLow"] );
+            ThresholdHigh = CheckDrValue<int>( reader["Com_ThresholdHigh"] );
             DiscountPrice = CheckDrValue<decimal>( reader["Com_B2BDiscountPrc"] );
         }
     }

@@ -50,7 +50,7 @@ namespace Lanvatro.B2B.Ecommerce.Domain
         /// <summary>
         /// Gets or sets the discount price
         /// </summary>
-        public decimal DicountPrice { get; set; }
+        public decimal DiscountPrice { get; set; }
 
         /// <summary>
         /// Gets or sets the reference
@@ -81,8 +81,8 @@ namespace Lanvatro.B2B.Ecommerce.Domain
         }
 
         /// <summary>
-        /// Column names differ from property names: B2BOrderID, Odr_OrderNR, UpdatedAt and
-        /// DiscountPrice feed WebOrderId, OrderNumber, OrderDate and DicountPrice.
+        /// Column names differ from property names: B2BOrderID, Odr_OrderNR and UpdatedAt feed
+        /// WebOrderId, OrderNumber and OrderDate.
         /// </summary>
         public override void FillProperties( IDataReader reader )
         {
@@ -99,8 +99,7 @@ namespace Lanvatro.B2B.Ecommerce.Domain
             // DateTime.MinValue.
             OrderDate = CheckDrValue<DateTime>( reader["UpdatedAt"] );
             TotalPrice = CheckDrValue<decimal>( reader["TotalPrice"] );
-            // Fills DicountPrice, spelled as it stands.
-            DicountPrice = CheckDrValue<decimal>( reader["DiscountPrice"] );
+            DiscountPrice = CheckDrValue<decimal>( reader["DiscountPrice"] );
             Reference = CheckDrValue<string>( reader["Reference"] );
 
         }

@@ -6,7 +6,7 @@ namespace Lanvatro.B2B.Ecommerce.Services
     {
         public static Domain.Company Get()
         {
-            return BaseManager.GetObject<Domain.Company>(Engine.Instance().CommpanyInstance().Get());
+            return BaseManager.GetObject<Domain.Company>(Engine.Instance().CompanyInstance().Get());
         }
 
         #region private methods

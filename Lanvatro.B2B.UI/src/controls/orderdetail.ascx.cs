@@ -133,12 +133,12 @@ namespace Lanvatro.B2B.UI.controls
             rpt.DataBind();
 
             TotalOrderPrice.Text = WebHelper.ShowPrice(CurrentOrder.TotalPrice);
-            DiscountPanel.Visible = CurrentOrder.DicountPrice > 0;
+            DiscountPanel.Visible = CurrentOrder.DiscountPrice > 0;
 
             if (DiscountPanel.Visible)
             {
-                DiscountPrice.Text = string.Format("- {0}", WebHelper.ShowPrice(CurrentOrder.DicountPrice));
-                TotalPrice.Text = WebHelper.ShowPrice(CurrentOrder.TotalPrice - CurrentOrder.DicountPrice);
+                DiscountPrice.Text = string.Format("- {0}", WebHelper.ShowPrice(CurrentOrder.DiscountPrice));
+                TotalPrice.Text = WebHelper.ShowPrice(CurrentOrder.TotalPrice - CurrentOrder.DiscountPrice);
             }
 
             var adress = CurrentDeliveryAddressList.Find(da => da.DeliveryAddressId == CurrentOrder.CustomerDeliveryAddressId);

@@ -79,11 +79,11 @@ namespace Lanvatro.B2B.UI.controls
                 hit.Attributes.Add("data-price", size.Price.ToString("0.##", CultureInfo.InvariantCulture));
                 hit.Attributes.Add("data-key", size.ArticleSizeId.ToString());
 
-                if (size.Inventory < CurrentWeb.CurrentCompany.TreshholdLow)
+                if (size.Inventory < CurrentWeb.CurrentCompany.ThresholdLow)
                 {
                     stock.Attributes.Add("class", "inventory out-of-stock");
                 }
-                else if (size.Inventory <= currentWeb.CurrentCompany.TreshholdHigh)
+                else if (size.Inventory <= currentWeb.CurrentCompany.ThresholdHigh)
                 {
                     stock.Attributes.Add("class", "inventory limited-stock");
                 }

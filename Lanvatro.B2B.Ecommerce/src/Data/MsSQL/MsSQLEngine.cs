@@ -42,11 +42,8 @@ namespace Lanvatro.B2B.Ecommerce.Data.MsSQL
         {
             return new Lanvatro.B2B.Ecommerce.Data.MsSQLBrand();
         }
-        /// <summary>
-        /// The override name has to match the abstract member's name exactly, including its
-        /// spelling.
-        /// </summary>
-        internal override Lanvatro.B2B.Ecommerce.Interfaces.ICompany CommpanyInstance()
+
+        internal override Lanvatro.B2B.Ecommerce.Interfaces.ICompany CompanyInstance()
         {
             return new Lanvatro.B2B.Ecommerce.Data.MsSQLCompany();
         }
