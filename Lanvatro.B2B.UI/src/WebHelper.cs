@@ -158,49 +158,49 @@ namespace Lanvatro.B2B.UI
 
             foreach (char c in value)
             {
-                short flag = Convert.ToInt16(c);
+                short charCode = Convert.ToInt16(c);
 
-                if (flag == 45 || (flag >= 48 && flag <= 57) || (flag >= 65 && flag <= 90) || (flag >= 97 && flag <= 122))
+                if (charCode == 45 || (charCode >= 48 && charCode <= 57) || (charCode >= 65 && charCode <= 90) || (charCode >= 97 && charCode <= 122))
                 {
                     sb.Append(c);
                 }
-                else if ((flag >= 192 && flag <= 198) || (flag >= 224 && flag <= 230))
+                else if ((charCode >= 192 && charCode <= 198) || (charCode >= 224 && charCode <= 230))
                 {
                     sb.Append('a');
                 }
-                else if (flag == 199 || flag == 231)
+                else if (charCode == 199 || charCode == 231)
                 {
                     sb.Append('c');
                 }
-                else if ((flag >= 200 && flag <= 203) || (flag >= 232 && flag <= 235))
+                else if ((charCode >= 200 && charCode <= 203) || (charCode >= 232 && charCode <= 235))
                 {
                     sb.Append('e');
                 }
-                else if ((flag >= 204 && flag <= 207) || (flag >= 236 && flag <= 239))
+                else if ((charCode >= 204 && charCode <= 207) || (charCode >= 236 && charCode <= 239))
                 {
                     sb.Append('i');
                 }
-                else if (flag == 208 || flag == 240)
+                else if (charCode == 208 || charCode == 240)
                 {
                     sb.Append('d');
                 }
-                else if (flag == 209 || flag == 241)
+                else if (charCode == 209 || charCode == 241)
                 {
                     sb.Append('n');
                 }
-                else if ((flag >= 210 && flag <= 214) || (flag >= 242 && flag <= 246))
+                else if ((charCode >= 210 && charCode <= 214) || (charCode >= 242 && charCode <= 246))
                 {
                     sb.Append('o');
                 }
-                else if ((flag >= 217 && flag <= 220) || (flag >= 249 && flag <= 252))
+                else if ((charCode >= 217 && charCode <= 220) || (charCode >= 249 && charCode <= 252))
                 {
                     sb.Append('u');
                 }
-                else if (flag == 221 || flag == 253 || flag == 255)
+                else if (charCode == 221 || charCode == 253 || charCode == 255)
                 {
                     sb.Append('y');
                 }
-                else if (flag == 223 || flag == 254)
+                else if (charCode == 223 || charCode == 254)
                 {
                     sb.Append('b');
                 }
@@ -277,20 +277,20 @@ namespace Lanvatro.B2B.UI
 
         /// <summary>
         /// Text longer than the limit is cut so that the result, including "...", is exactly
-        /// maxLenghth. For example, "abcdefgh" with a limit of 6 gives "abc...". The limit must be
+        /// maxLength. For example, "abcdefgh" with a limit of 6 gives "abc...". The limit must be
         /// at least 3.
         /// </summary>
-        public static string GetMaxString(string value, int maxLenghth)
+        public static string GetMaxString(string value, int maxLength)
         {
             if (!string.IsNullOrEmpty(value))
             {
-                if (value.Length <= maxLenghth)
+                if (value.Length <= maxLength)
                 {
                     return value;
                 }
                 else
                 {
-                    return value.Substring(0, maxLenghth - 3) + "...";
+                    return value.Substring(0, maxLength - 3) + "...";
                 }
             }
             else

@@ -94,8 +94,8 @@ namespace Lanvatro.B2B.UI {
                 // Any line of the group's article carries the article data, so the first match is
                 // used.
                 Ecommerce.Domain.Article article = ((List<Ecommerce.Domain.WebOrderLine>)CurrentOrderLineList).FindAll(ol => ol.ArticleID==item.Key.ArticleID).FirstOrDefault().Article;
-                decimal firstPrice = new decimal();
-                firstPrice = 0M;
+                decimal rowPrice = new decimal();
+                rowPrice = 0M;
                 
                 Img.ImageUrl = WebHelper.GetArticleImage(article.ArticleCode);
 
@@ -135,12 +135,12 @@ namespace Lanvatro.B2B.UI {
                     }
                     // Row price is the sum of quantity times unit price over all sizes of the
                     // group. For example, 2 × 10 + 1 × 12 gives 32.
-                    firstPrice += line.Quantity * line.Price;
+                    rowPrice += line.Quantity * line.Price;
                 }
 
                 // Removes the trailing ", " so "S (x1), M (x2), " becomes "S (x1), M (x2)".
                 SizeList.Text = SizeList.Text.Trim().TrimEnd(new char[] { ',' });
-                Price.Text = WebHelper.ShowPrice(firstPrice);
+                Price.Text = WebHelper.ShowPrice(rowPrice);
                 // The logo label is shown when at least one size line of the group includes the
                 // logo.
                 IncludeLogo.Text = (hasLogo) ? CurrentSite.CurrentLiteralList.Find("order.includelogo", "Inclusief logo").Value : string.Empty;
@@ -148,7 +148,7 @@ namespace Lanvatro.B2B.UI {
                 // Bind reads totalPrice right after rpt.DataBind, so this running sum must be
                 // added during data binding. It starts at zero for each request because the field
                 // is reset when the control is constructed.
-                totalPrice += firstPrice;
+                totalPrice += rowPrice;
 
                 Delete.Attributes.Add("onclick", string.Format(CultureInfo.InvariantCulture, "deleteCartLine({0})", item.Key.ArticleID));
                 
@@ -286,14 +286,14 @@ namespace Lanvatro.B2B.UI {
             // becomes one mail row.
             foreach (var item in from ol in orderItems group ol by ol.ArticleID into item select item) {
                 Ecommerce.Domain.Article article = ((List<Ecommerce.Domain.WebOrderLine>)orderItems).FindAll(ol => ol.ArticleID == item.Key).FirstOrDefault().Article;
-                decimal firstPrice = new decimal();
-                firstPrice = 0M;
+                decimal rowPrice = new decimal();
+                rowPrice = 0M;
 
               
                 string sizeList = string.Empty;
                 foreach (var line in item) {
                     sizeList = string.Format(CultureInfo.InvariantCulture, "{0}<strong>{1}</strong> (x{2}), ", sizeList, line.SizeName, line.Quantity.ToString("0"));
-                    firstPrice += line.Quantity * line.Price;
+                    rowPrice += line.Quantity * line.Price;
                 }
 
                 // The image URL is prefixed with the host name ({5}) so it resolves outside the
@@ -304,7 +304,7 @@ namespace Lanvatro.B2B.UI {
                     string.Format(CultureInfo.InvariantCulture, "{0} {1}", article.Model, article.Color),
                     CurrentSite.CurrentLiteralList.Find("order.sizelist.title", string.Empty).Value,
                     sizeList,
-                    WebHelper.ShowPrice(firstPrice),
+                    WebHelper.ShowPrice(rowPrice),
                     Config.HostName);
             }
 

@@ -17,12 +17,12 @@ namespace Lanvatro.B2B.Ecommerce.Handler
 
         public void ProcessRequest(HttpContext context)
         {
-            string[] BehindLogicalPath = context.Request.Url.AbsolutePath.TrimStart(new char[] { '/' }).Split(new char[] { '/' });
+            string[] pathSegments = context.Request.Url.AbsolutePath.TrimStart(new char[] { '/' }).Split(new char[] { '/' });
 
-            int width = int.Parse(BehindLogicalPath[1], System.Globalization.CultureInfo.CurrentCulture);
-            int height = int.Parse(BehindLogicalPath[2], System.Globalization.CultureInfo.CurrentCulture);
-            int imageType = int.Parse(BehindLogicalPath[3], System.Globalization.CultureInfo.CurrentCulture);
-            int entityId = int.Parse(BehindLogicalPath[4], System.Globalization.CultureInfo.CurrentCulture);
+            int width = int.Parse(pathSegments[1], System.Globalization.CultureInfo.CurrentCulture);
+            int height = int.Parse(pathSegments[2], System.Globalization.CultureInfo.CurrentCulture);
+            int imageType = int.Parse(pathSegments[3], System.Globalization.CultureInfo.CurrentCulture);
+            int entityId = int.Parse(pathSegments[4], System.Globalization.CultureInfo.CurrentCulture);
 
             Lanvatro.B2B.Ecommerce.Domain.WebImage webImage = Lanvatro.B2B.Ecommerce.Services.Image.GetWebImage(width, height, (Enums.eImageType)imageType, entityId);
 

@@ -142,13 +142,13 @@ namespace Lanvatro.B2B.Ecommerce.Services
 
         public static Dictionary<int,string> GetArticleListByAutocomplete(int customerId, string searchString)
         {
-            Dictionary<int, string> articelList = new Dictionary<int, string>();
+            Dictionary<int, string> articleList = new Dictionary<int, string>();
 
             IDataReader dr = Engine.Instance().ArticleInstance().GetArticleListByAutocomplete(customerId, searchString);
 
             while (dr.Read())
             {
-                articelList.Add(int.Parse(dr["ArticleID"].ToString()), dr["ArticleCD"].ToString());
+                articleList.Add(int.Parse(dr["ArticleID"].ToString()), dr["ArticleCD"].ToString());
             }
 
             if (!dr.IsClosed)
@@ -156,7 +156,7 @@ namespace Lanvatro.B2B.Ecommerce.Services
                 dr.Close();
             }
 
-            return articelList;
+            return articleList;
         }
 
         #region private methods

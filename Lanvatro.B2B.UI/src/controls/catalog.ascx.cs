@@ -70,11 +70,11 @@ namespace Lanvatro.B2B.UI.controls
             if (e.Item.ItemType == ListItemType.AlternatingItem || e.Item.ItemType == ListItemType.Item)
             {
                 // Projects are bound to a radio button, so only one project can be chosen.
-                CustomerProject brand = e.Item.DataItem as CustomerProject;
+                CustomerProject project = e.Item.DataItem as CustomerProject;
                 RadioButton chk = e.Item.FindControl("chk") as RadioButton;
                 Literal lit = e.Item.FindControl("lit") as Literal;
-                lit.Text = brand.ProjectCD;
-                chk.Attributes.Add("data-id", brand.CustomerProjectID.ToString());
+                lit.Text = project.ProjectCD;
+                chk.Attributes.Add("data-id", project.CustomerProjectID.ToString());
             }
         }
 
@@ -103,13 +103,13 @@ namespace Lanvatro.B2B.UI.controls
             rptProject.Visible = false;
             if (new WebHelper().CurrentCustomer != null)
             {
-                var prjct = CustomerProjectService.Get(new WebHelper().CurrentCustomer.CustomerId);
-                if (prjct.Count > 0)
+                var projects = CustomerProjectService.Get(new WebHelper().CurrentCustomer.CustomerId);
+                if (projects.Count > 0)
                 {
                     // Adds a first entry with project id 0 for all articles. It is only added when
                     // real projects exist, so a lone "all" option is never shown.
-                    prjct.Insert(0, new CustomerProject { CustomerID = new WebHelper().CurrentCustomer.CustomerId, CustomerProjectID = 0, ProjectCD = "Alle artikelen" });
-                    rptProject.DataSource = prjct;
+                    projects.Insert(0, new CustomerProject { CustomerID = new WebHelper().CurrentCustomer.CustomerId, CustomerProjectID = 0, ProjectCD = "Alle artikelen" });
+                    rptProject.DataSource = projects;
                     rptProject.DataBind();
                     rptProject.Visible = true;
                 }

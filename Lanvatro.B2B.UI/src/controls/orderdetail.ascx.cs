@@ -141,10 +141,10 @@ namespace Lanvatro.B2B.UI.controls
                 TotalPrice.Text = WebHelper.ShowPrice(CurrentOrder.TotalPrice - CurrentOrder.DiscountPrice);
             }
 
-            var adress = CurrentDeliveryAddressList.Find(da => da.DeliveryAddressId == CurrentOrder.CustomerDeliveryAddressId);
-            if (adress != null)
+            var address = CurrentDeliveryAddressList.Find(da => da.DeliveryAddressId == CurrentOrder.CustomerDeliveryAddressId);
+            if (address != null)
             {
-                DeliveryAddress.Text = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1}", adress.Name, adress.Name2);
+                DeliveryAddress.Text = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1}", address.Name, address.Name2);
             }
 
             litReference.Text = CurrentOrder.Reference;
