@@ -61,9 +61,7 @@ namespace Lanvatro.B2B.Ecommerce
                 throw new ArgumentException("The requested EngineType can not be derived, therefor can not be created by this abstract enginemethod.");
             }
             // Needs a public parameterless constructor.
-            Engine e = (Engine)Activator.CreateInstance(pluginType);
-
-            return e;
+            return (Engine)Activator.CreateInstance(pluginType);
         }
 
         /// <summary>

@@ -140,8 +140,7 @@ namespace Lanvatro.B2B.UI
             var gzip = new System.IO.Compression.GZipStream(input, System.IO.Compression.CompressionMode.Decompress, true);
             MemoryStream output = new MemoryStream();
             byte[] buff = new byte[64];
-            int read = -1;
-            read = gzip.Read(buff, 0, buff.Length);
+            int read = gzip.Read(buff, 0, buff.Length);
             while (read > 0)
             {
                 output.Write(buff, 0, read);

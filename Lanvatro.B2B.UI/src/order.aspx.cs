@@ -93,9 +93,8 @@ namespace Lanvatro.B2B.UI {
 
                 // Any line of the group's article carries the article data, so the first match is
                 // used.
-                Ecommerce.Domain.Article article = ((List<Ecommerce.Domain.WebOrderLine>)CurrentOrderLineList).FindAll(ol => ol.ArticleID==item.Key.ArticleID).FirstOrDefault().Article;
-                decimal rowPrice = new decimal();
-                rowPrice = 0M;
+                Ecommerce.Domain.Article article = CurrentOrderLineList.FindAll(ol => ol.ArticleID==item.Key.ArticleID).FirstOrDefault().Article;
+                decimal rowPrice = 0M;
                 
                 Img.ImageUrl = WebHelper.GetArticleImage(article.ArticleCode);
 
@@ -226,7 +225,7 @@ namespace Lanvatro.B2B.UI {
                 }
 
                 // Without a delivery address the order cannot be placed, so the button is hidden.
-                Order.Visible = (this.DeliveryAddress.Items.Count > 0) ? true : false;
+                Order.Visible = this.DeliveryAddress.Items.Count > 0;
 
                 OrderPanel.Visible = true;
             } else {
@@ -285,9 +284,8 @@ namespace Lanvatro.B2B.UI {
             // Mail lines are grouped by article only, so the same article for different projects
             // becomes one mail row.
             foreach (var item in from ol in orderItems group ol by ol.ArticleID into item select item) {
-                Ecommerce.Domain.Article article = ((List<Ecommerce.Domain.WebOrderLine>)orderItems).FindAll(ol => ol.ArticleID == item.Key).FirstOrDefault().Article;
-                decimal rowPrice = new decimal();
-                rowPrice = 0M;
+                Ecommerce.Domain.Article article = orderItems.FindAll(ol => ol.ArticleID == item.Key).FirstOrDefault().Article;
+                decimal rowPrice = 0M;
 
               
                 string sizeList = string.Empty;

@@ -128,7 +128,7 @@ namespace Lanvatro.B2B.UI
                     case "delete":
                         if (!string.IsNullOrEmpty(Request.QueryString["id"]))
                         {
-                            Ecommerce.Domain.WebOrder wo = Ecommerce.Services.WebOrder.Get(int.Parse(Request.QueryString["id"]), 0, default(eBool), default(eBool)).FirstOrDefault();
+                            Ecommerce.Domain.WebOrder wo = Ecommerce.Services.WebOrder.Get(int.Parse(Request.QueryString["id"]), 0, eBool.Unknown, eBool.Unknown).FirstOrDefault();
                             if (wo != null && wo.CustomerLoginId == this.CurrentWeb.CurrentCustomer.CustomerLoginId)
                             {
                                 Ecommerce.Services.WebOrder.Save(wo.WebOrderId, wo.CustomerLoginId, wo.CustomerId, wo.CustomerDeliveryAddressId, wo.Processed, true);

@@ -13,8 +13,7 @@ namespace Lanvatro.B2B.Ecommerce.Data
         {
             using (StoredProcedure proc = new StoredProcedure("B2B.uspImage_Get"))
             {
-                // The enum goes through short and then int, so it is sent as an Int parameter.
-                proc.AddParameter("@ImageType", ParameterDirection.Input, (int)(short)imageType);
+                proc.AddParameter("@ImageType", ParameterDirection.Input, (int)imageType);
                 proc.AddParameter("@EntityId", ParameterDirection.Input, entityId);
 
                 return (byte[])proc.ExecuteScalar();
@@ -31,7 +30,7 @@ namespace Lanvatro.B2B.Ecommerce.Data
             {
                 proc.AddParameter("@ImageWidth", ParameterDirection.Input, width);
                 proc.AddParameter("@ImageHeight", ParameterDirection.Input, height);
-                proc.AddParameter("@ImageType", ParameterDirection.Input, (int)(short)type);
+                proc.AddParameter("@ImageType", ParameterDirection.Input, (int)type);
                 proc.AddParameter("@EntityId", ParameterDirection.Input, entityId);
 
                 return proc.ExecuteReader();
@@ -47,7 +46,7 @@ namespace Lanvatro.B2B.Ecommerce.Data
             {
                 proc.AddParameter("@ImageWidth", ParameterDirection.Input, width);
                 proc.AddParameter("@ImageHeight", ParameterDirection.Input, height);
-                proc.AddParameter("@ImageType", ParameterDirection.Input, (int)(short)type);
+                proc.AddParameter("@ImageType", ParameterDirection.Input, (int)type);
                 proc.AddParameter("@EntityId", ParameterDirection.Input, entityId);
                 proc.AddParameter("@ImageBlob", ParameterDirection.Input, imageBlob);
 

@@ -201,8 +201,7 @@ namespace Lanvatro.B2B.Ecommerce.Data
 
             try
             {
-                object returnValue = cmd.ExecuteScalar();
-                return returnValue;
+                return cmd.ExecuteScalar();
             }
             finally
             {

@@ -52,8 +52,8 @@ namespace Lanvatro.B2B.Ecommerce.Handler
                     float nPercentW = 0;
                     float nPercentH = 0;
 
-                    nPercentW = ((float)width / (float)sourceWidth);
-                    nPercentH = ((float)height / (float)sourceHeight);
+                    nPercentW = ((float)width / sourceWidth);
+                    nPercentH = ((float)height / sourceHeight);
 
                     if (nPercentH < nPercentW)
                         nPercent = nPercentH;

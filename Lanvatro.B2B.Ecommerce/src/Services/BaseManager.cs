@@ -44,7 +44,6 @@ namespace Lanvatro.B2B.Ecommerce.Services
 
             if (dr.Read())
             {
-                item = new T();
                 item.FillProperties(dr);
             }
 

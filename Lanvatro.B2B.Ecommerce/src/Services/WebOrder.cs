@@ -88,9 +88,7 @@ namespace Lanvatro.B2B.Ecommerce.Services
 
         public static Tuple<int, string> CreateOrder(int orderId, string reference, string orderFilePath)
         {
-            Tuple<int, string> data = Engine.Instance().WebOrderInstance().CreateOrder(orderId, reference, orderFilePath);
-
-            return data;
+            return Engine.Instance().WebOrderInstance().CreateOrder(orderId, reference, orderFilePath);
         }
 
         /// <summary>

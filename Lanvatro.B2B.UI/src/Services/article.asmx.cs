@@ -76,8 +76,7 @@ namespace Lanvatro.B2B.UI.Services
             WebHelper web = new WebHelper();
             int customerId = ((web.IsLoggedIn()) ? web.CurrentCustomer.CustomerId : 0);
 
-            ArticleList al = new ArticleList();
-            al = Lanvatro.B2B.Ecommerce.Services.Article.GetArticleList(idList.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(item => int.Parse(item)).ToList(), customerId, selectedBrandList, selectedProjectList);
+            ArticleList al = Lanvatro.B2B.Ecommerce.Services.Article.GetArticleList(idList.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(item => int.Parse(item)).ToList(), customerId, selectedBrandList, selectedProjectList);
 
             List<UI.Article> avList = new List<Article>();
             foreach (Ecommerce.Domain.Article a in al)

@@ -62,7 +62,7 @@ namespace Lanvatro.B2B.UI.Services
                 {
                     tdSizeName += string.Format(CultureInfo.InvariantCulture, "<td>{0}</td>", size.SizeName);
                     tdQuantity += string.Format(CultureInfo.InvariantCulture, "<td>{0}</td>", size.Quantity);
-                    p += (decimal)(size.Quantity * size.Price);
+                    p += size.Quantity * size.Price;
                 }
 
                 string divSizes = string.Format(CultureInfo.InvariantCulture, "<table><tr>{0}</tr><tr>{1}</tr></table>", tdSizeName, tdQuantity);

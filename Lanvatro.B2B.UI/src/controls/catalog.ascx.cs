@@ -80,7 +80,7 @@ namespace Lanvatro.B2B.UI.controls
 
         private void Bind()
         {
-            var list = new BrandList();
+            BrandList list;
             if (this.IsIframe)
             {
                 // In an iframe, brands are requested with 0 instead of a customer id. Outside one,

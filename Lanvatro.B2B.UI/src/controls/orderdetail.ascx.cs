@@ -106,7 +106,7 @@ namespace Lanvatro.B2B.UI.controls
                 {
                     sizeControl.Text = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}<strong>{1}</strong> (x{2}), ", sizeControl.Text, l.SizeName, l.Quantity.ToString("0"));
                     if (l.IncludeLogo) includeLogo = true;
-                    price += (decimal)l.Quantity * l.Price;
+                    price += l.Quantity * l.Price;
                 }
 
                 logoControl.Text = (includeLogo) ? new WebHelper().CurrentSite.CurrentLiteralList.Find("order.includelogo", "Inclusief logo").Value : string.Empty;
